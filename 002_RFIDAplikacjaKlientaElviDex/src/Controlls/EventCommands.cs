@@ -75,7 +75,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Controlls
                     {
                         EventInfo info = d.GetType().GetEvent(eventName);
                         Relay relay = new Relay(d, property);
-                        info.AddEventHandler(d, Delegate.CreateDelegate(info.EventHandlerType, relay, nameof(Relay.Raise)));
+                        info.AddEventHandler(d, Delegate.CreateDelegate(info.EventHandlerType, relay, typeof(Relay).GetMethod(nameof(Relay.Raise))));
                     }
                 }));
             return property;

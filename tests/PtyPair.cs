@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using Xunit;
 
 namespace RFID_Aplikacja_Klienta_ElviDex.Tests
 {
@@ -36,4 +37,10 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Tests
             try { _socat.Kill(); _socat.WaitForExit(); } catch { }
         }
     }
+
+    /// <summary>
+    /// The drivers read the port list from the process's environment, so their tests run one at a time.
+    /// </summary>
+    [CollectionDefinition("SerialPorts", DisableParallelization = true)]
+    public class SerialPortsCollection { }
 }

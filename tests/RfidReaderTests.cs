@@ -120,11 +120,15 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Tests
                 Assert.Equal(device.Tid, reader.g_rx_rfid_tag.Tid);
                 Assert.Equal(reader.g_tx_rfid_tag.Epc, reader.g_rx_rfid_tag.Epc);
                 Assert.Equal(reader.g_tx_rfid_tag.User, reader.g_rx_rfid_tag.User);
-                byte[] epc = reader.g_rx_rfid_tag.Epc;
-                Assert.Equal(new byte[] { 101, 0, 0 }, epc[0..3]); // 25 h 15 min after 2024-01-01, in quarter hours
-                Assert.Equal(0x0102, BitConverter.ToUInt16(epc, 9));
-                Assert.Equal(7, BitConverter.ToUInt16(epc, 14));
-                Assert.Equal(0xFFFF, BitConverter.ToUInt16(epc, 19));
+                database db = new database();
+                db.Create_database(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml"));
+                db.Add_object("258", pairs[0].Object_item.ObjectKey, "A");
+                db.Add_object("7", pairs[1].Object_item.ObjectKey, "B");
+                (ushort[] numbers, byte[] entries, string[] keys, byte[] image) = Rfid_tag.Analyse_card(reader.g_rx_rfid_tag, new byte[16], db);
+                Assert.Equal(new ushort[] { 0x0102, 7 }, numbers[0..2]);
+                Assert.Equal(new byte[] { 3, 250 }, entries[0..2]);
+                Assert.Equal(new[] { pairs[0].Object_item.ObjectKey, pairs[1].Object_item.ObjectKey }, keys[0..2]);
+                Assert.Equal(new byte[] { 101, 0, 0 }, image[0..3]); // 25 h 15 min after 2024-01-01, in quarter hours
                 Assert.Equal("Brama", System.Text.Encoding.ASCII.GetString(reader.g_rx_rfid_tag.User, 0, 5));
 
                 device.Stop();

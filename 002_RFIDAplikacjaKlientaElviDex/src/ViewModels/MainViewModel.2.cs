@@ -1,5 +1,4 @@
 using RFID_Aplikacja_Klienta_ElviDex.Models;
-using RFID_Aplikacja_Klienta_ElviDex.Services;
 using RFID_Aplikacja_Klienta_ElviDex.Views;
 using System;
 using System.ComponentModel;

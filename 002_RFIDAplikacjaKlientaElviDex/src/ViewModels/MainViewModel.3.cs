@@ -469,35 +469,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                         Window_License_Activation.Hide();
                         
                         // uzupupelnienie danych do komunikacji programowania
-                        if (Controller.Configuration.AppPassword == null)
-                        {
-                            // AppPassword is never left null, even before the derived password
-                            // replaces it below.
-                            Controller.Configuration.AppPassword = new byte[5];
-                        }
-
-                        // getNip must hold at least 10 values, because the loop below reads
-                        // indices 0 to 9.
-                        Byte[] getNip = ManufacturerKeyGenerator.GetCodeForKeyGeneration(g_MKey);
-
-                        Byte[] decodedNip = new Byte[5];
-
-                        // Each pair of values becomes one byte, high nibble first. For example,
-                        // 0x1 and 0x2 give 0x12. Values above 0x0F would spill into the high
-                        // nibble of the byte.
-                        for (int i = 0; i < 5; i++)
-                        {
-                            decodedNip[i] = getNip[(i * 2) + 0];
-                            decodedNip[i] <<= 4;
-                            decodedNip[i] |= getNip[(i * 2) + 1];
-                        }
-                        g_Nip = decodedNip;
-
-                        Byte[] appPass = new Byte[5];
-                        // AppPassword gets its own five-byte array, so later writes to g_Nip do
-                        // not change it.
-                        Array.Copy(g_Nip, 0, appPass, 0, 5);
-                        Controller.Configuration.AppPassword = appPass;
+                        Derive_app_password();
 
                         _window.ShowWindow();
                     }
@@ -602,6 +574,11 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             Timer_5min.Tick += new EventHandler(Timer_5min_Tick);
             Timer_5min.Interval = new TimeSpan(0, 0, 5, 00, 0);
             Timer_5min.Start();
+
+            // Timer_20ms shows the upload progress; it runs only while the tags are being sent.
+            Timer_20ms = new System.Windows.Threading.DispatcherTimer();
+            Timer_20ms.Tick += new EventHandler(Timer_20ms_Tick);
+            Timer_20ms.Interval = new TimeSpan(0, 0, 0, 0, 20);
 
             // programing button color state init
             Color_for_programming_button = Rfid_reader.GetColorForButton();

@@ -553,6 +553,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                         Controller.controller_is_count_of_tag_received = false;
 
                         Controller.Send_tags();
+                        Timer_20ms.Start();
 
                     }
                     else
@@ -577,6 +578,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
                 if (Controller.controller_prv_state == Controller_logic.controller_states.accept_tags && !Controller.controller_is_busy)
                 {
+                    Timer_20ms.Stop();
                     if (Controller.g_tag_accepted)
                     {
                         // The flag is cleared so a later accept does not report success from this
@@ -615,6 +617,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 // it and the state label shows the error.
                 if (Controller.controller_prv_state == Controller_logic.controller_states.send_tags && Controller._counter_of_sended_packages < 4 && !Controller.controller_is_busy)
                 {
+                    Timer_20ms.Stop();
 
                     //zerowanie timeouta w wysyłaniu tagów
                     Controller.Handshake();

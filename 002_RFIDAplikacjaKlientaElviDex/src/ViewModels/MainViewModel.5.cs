@@ -378,6 +378,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 // g_MKey comes from the same NIP string stored in the licence file, so every
                 // derived key depends on it.
                 g_MKey = Common_functions.StringToByteArray(Window_License_Activation.ViewModel.NIP);
+                Derive_app_password();
 
                 // The folder must exist before license.Save, or the save throws.
                 if (!Directory.Exists(DataPath))
@@ -402,6 +403,43 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 Window_License_Activation.Hide();
                 _window.ShowWindow();
             }
+        }
+
+        /// <summary>
+        /// Derives g_Nip and the controller's app password from g_MKey; run at the start with a
+        /// licence and after a fresh activation.
+        /// </summary>
+        private void Derive_app_password()
+        {
+            if (Controller.Configuration.AppPassword == null)
+            {
+                // AppPassword is never left null, even before the derived password
+                // replaces it below.
+                Controller.Configuration.AppPassword = new byte[5];
+            }
+
+            // getNip must hold at least 10 values, because the loop below reads
+            // indices 0 to 9.
+            Byte[] getNip = ManufacturerKeyGenerator.GetCodeForKeyGeneration(g_MKey);
+
+            Byte[] decodedNip = new Byte[5];
+
+            // Each pair of values becomes one byte, high nibble first. For example,
+            // 0x1 and 0x2 give 0x12. Values above 0x0F would spill into the high
+            // nibble of the byte.
+            for (int i = 0; i < 5; i++)
+            {
+                decodedNip[i] = getNip[(i * 2) + 0];
+                decodedNip[i] <<= 4;
+                decodedNip[i] |= getNip[(i * 2) + 1];
+            }
+            g_Nip = decodedNip;
+
+            Byte[] appPass = new Byte[5];
+            // AppPassword gets its own five-byte array, so later writes to g_Nip do
+            // not change it.
+            Array.Copy(g_Nip, 0, appPass, 0, 5);
+            Controller.Configuration.AppPassword = appPass;
         }
         //--------------------------------------------------------
 

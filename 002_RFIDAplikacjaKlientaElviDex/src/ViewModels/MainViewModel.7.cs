@@ -14,9 +14,6 @@ using System.Xml.Linq;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using RFID_Aplikacja_Klienta_ElviDex.Models;
-using RFID_Aplikacja_Klienta_ElviDex.Models.Commands;
-using RFID_Aplikacja_Klienta_ElviDex.Models.Controller_logic;
-using RFID_Aplikacja_Klienta_ElviDex.Properties;
 using RFID_Aplikacja_Klienta_ElviDex.Views;
 using Binding = System.Windows.Data.Binding;
 using Color = System.Windows.Media.Color;
@@ -59,7 +56,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         private void CreateNewObject(object obj)
         {
             Window_Create_New_Object = new Window_create_new_object(LightTheme, db, g_MKey);
-            Window_Create_New_Object.Owner = _window;
+            Window_Create_New_Object.Owner = (System.Windows.Window)_window;
             Window_Create_New_Object.ShowDialog();
         }
 
@@ -101,7 +98,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         #region Czyszczenie bazy danych
         private void ClearDataBase(object obj)
         {
-            Window_Requests = new Window_requests("Czy na pewno chcesz wyczyścić bazę danych?", LightTheme) { Owner = _window };
+            Window_Requests = new Window_requests("Czy na pewno chcesz wyczyścić bazę danych?", LightTheme) { Owner = (System.Windows.Window)_window };
             Window_Requests.ShowDialog();
             // The flag is set after the dialog closes whatever the answer, and the actual clearing
             // depends on code that reads this flag.
@@ -146,7 +143,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         #region Usuwanie obiektu i wjazdu
         private void RemoveObject(object obj)
         {
-            Window_Requests = new Window_requests("Czy na pewno chcesz usunąć obiekt z bazy danych?", LightTheme) { Owner = _window };
+            Window_Requests = new Window_requests("Czy na pewno chcesz usunąć obiekt z bazy danych?", LightTheme) { Owner = (System.Windows.Window)_window };
             Window_Requests.ShowDialog();
 
             // Only answer 1 confirms. Answer is reset to 0 so a later dialog does not see a stale
@@ -165,7 +162,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
         private void RemoveEntry(object obj)
         {
-            Window_Requests = new Window_requests("Czy na pewno chcesz usunąć wjazd z bazy danych?", LightTheme) { Owner = _window };
+            Window_Requests = new Window_requests("Czy na pewno chcesz usunąć wjazd z bazy danych?", LightTheme) { Owner = (System.Windows.Window)_window };
             Window_Requests.ShowDialog();
 
             if (Window_Requests.ViewModel.Answer == 1)
@@ -195,7 +192,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 Window_Edit_Object.ViewModel.ObjectNumer = selectedObject.Number.ToString();
                 Window_Edit_Object.ViewModel.ObjectName = selectedObject.Name;
                 Window_Edit_Object.ViewModel.ObjectIsMy = false;
-                Window_Edit_Object.Owner = _window;
+                Window_Edit_Object.Owner = (System.Windows.Window)_window;
                 Window_Edit_Object.ShowDialog();
             }
         }
@@ -234,7 +231,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             if(comboBoxSelection < 254)
             Window_Add_New_Entry.ViewModel.ComboBoxSelection = comboBoxSelection;
            
-            Window_Add_New_Entry.Owner = _window;
+            Window_Add_New_Entry.Owner = (System.Windows.Window)_window;
             Window_Add_New_Entry.Show();           
         }
 
@@ -273,7 +270,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 // always fits.
                 Window_Edit_Entry.ViewModel.ComboBoxSelection = (byte)_vs.IndexOf(selectedEntry.Number);
 
-                Window_Edit_Entry.Owner = _window;              
+                Window_Edit_Entry.Owner = (System.Windows.Window)_window;              
                 Window_Edit_Entry.Show();
             }
         }
@@ -297,7 +294,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 // use it once the answer is known.
                 userFileName = dlg.FileName;
 
-                Window_Requests = new Window_requests("Czy na pewno chcesz zastąpić bazę danych?", LightTheme) { Owner = _window };
+                Window_Requests = new Window_requests("Czy na pewno chcesz zastąpić bazę danych?", LightTheme) { Owner = (System.Windows.Window)_window };
                 Window_Requests.ShowDialog();
             }
         }
@@ -309,7 +306,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         #region Pokazanie klucza obiektu
         private void ShowObjectKey(object obj)
         {
-            var msg = new MsgBox("Klucz obiektu " + DataGrid_Objects_SelectedItem.Number.ToString() + " " + DataGrid_Objects_SelectedItem.Name + " : " + DataGrid_Objects_SelectedItem.ObjectKey, LightTheme) { Owner = _window };
+            var msg = new MsgBox("Klucz obiektu " + DataGrid_Objects_SelectedItem.Number.ToString() + " " + DataGrid_Objects_SelectedItem.Name + " : " + DataGrid_Objects_SelectedItem.ObjectKey, LightTheme) { Owner = (System.Windows.Window)_window };
             msg.ShowDialog();
         }
         private bool CanShowObjectKey(object obj) => _window != null;
@@ -341,13 +338,13 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             // The controller thread is brought to the stopped state only after it reaches idle, so
             // no command is cut off part-way. This happens before the reader thread resumes and
             // takes over the serial link.
-            if((Controller.Command != controller_states.stoped) && (tmp_1 == false))
+            if((Controller.Command != Controller_logic.controller_states.stoped) && (tmp_1 == false))
             {
      
-                while (Controller.Command != controller_states.idle) { }
+                while (Controller.Command != Controller_logic.controller_states.idle) { }
 
            
-                Controller.Command = controller_states.stoped;
+                Controller.Command = Controller_logic.controller_states.stoped;
 
             }
 
@@ -543,7 +540,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         private void AddObjectToCard(object obj)
         {
             Window_Select_Object = new Window_select_object_for_controller(db.g_database, ref g_Selected_objects_list_ref, LightTheme, g_MKey, true);
-            Window_Select_Object.Owner = _window;
+            Window_Select_Object.Owner = (System.Windows.Window)_window;
             Window_Select_Object.ShowDialog();
         }
 
@@ -599,6 +596,10 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         #endregion
 
         #region Data wygasnięcia została zmieniona
+        private void ExpiryDateChanged(object obj)
+        {
+        }
+
         private bool CanExpiryDateChanged(object obj) => true;
         #endregion
 
@@ -797,7 +798,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             }
             
             Window_Select_Object_For_Controller = new Window_select_object_for_controller(db.g_database, ref g_Selected_objects_list_ref, LightTheme, g_MKey, true);
-            Window_Select_Object_For_Controller.Owner = _window;
+            Window_Select_Object_For_Controller.Owner = (System.Windows.Window)_window;
             Window_Select_Object_For_Controller.ShowDialog();
         }
 
@@ -814,7 +815,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             }
             // Passing false opens the same window for channel B.
             Window_Select_Object_For_Controller = new Window_select_object_for_controller(db.g_database, ref g_Selected_objects_list_ref, LightTheme, g_MKey, false);
-            Window_Select_Object_For_Controller.Owner = _window;
+            Window_Select_Object_For_Controller.Owner = (System.Windows.Window)_window;
             Window_Select_Object_For_Controller.ShowDialog();
         }
 

@@ -1,8 +1,5 @@
 using RFID_Aplikacja_Klienta_ElviDex.Commands;
-using RFID_Aplikacja_Klienta_ElviDex.Controllers;
 using RFID_Aplikacja_Klienta_ElviDex.Models;
-using RFID_Aplikacja_Klienta_ElviDex.Tools;
-using RFID_Aplikacja_Klienta_ElviDex.UHF_Tag_Library;
 using RFID_Aplikacja_Klienta_ElviDex.ViewModels;
 using RFID_Aplikacja_Klienta_ElviDex.ViewModels.Interfaces;
 using RFID_Aplikacja_Klienta_ElviDex.Views;

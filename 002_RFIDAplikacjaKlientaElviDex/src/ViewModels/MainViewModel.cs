@@ -59,6 +59,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         /// later, only started or stopped.
         /// </summary>
         private readonly DispatcherTimer Timer_200ms;
+        private readonly DispatcherTimer Timer_20ms;
         private readonly DispatcherTimer Timer_5s;
         private readonly DispatcherTimer Timer_5min;
 

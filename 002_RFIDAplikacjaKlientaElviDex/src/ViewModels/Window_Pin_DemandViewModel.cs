@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using RFID_Aplikacja_Klienta_ElviDex.Commands;
 using RFID_Aplikacja_Klienta_ElviDex.Models;
-using RFID_Aplikacja_Klienta_ElviDex.Services;
 using RFID_Aplikacja_Klienta_ElviDex.ViewModels.Interfaces;
 using RFID_Aplikacja_Klienta_ElviDex.Views;
 

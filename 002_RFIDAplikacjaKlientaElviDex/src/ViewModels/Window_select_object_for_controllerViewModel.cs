@@ -377,7 +377,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 {
                     for(int i = 0; i < g_entries_list.Count; i++)
                     {
-                        if(selected.Entry_number.Equals(g_entries_list[i].Number))
+                        if(selected.Entry_number.Equals(g_entries_list[i].Number.ToString()))
                         {
                             g_entries_list[i].Was_selected = true;
                         }
@@ -447,7 +447,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 {
                     for (int i = 0; i < g_entries_list.Count; i++)
                     {
-                        if (selected.Entry_number.Equals(g_entries_list[i].Number))
+                        if (selected.Entry_number.Equals(g_entries_list[i].Number.ToString()))
                         {
                             g_entries_list[i].Was_selected = true;
                         }

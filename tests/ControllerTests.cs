@@ -27,7 +27,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Tests
 
             public Rig(string _ports_before = "")
             {
-                Environment.SetEnvironmentVariable("UHF_TAG_SERIAL_PORTS", _ports_before + Pty.AppPort);
+                Environment.SetEnvironmentVariable(Rfid_Reader.Ports_variable, _ports_before + Pty.AppPort);
                 Start_device();
                 Controller.Configuration.AppPassword = App_password;
                 Controller.StartThread();
@@ -70,7 +70,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Tests
                 Controller.g_controller_thread.Join();
                 Stop_device();
                 Pty.Dispose();
-                Environment.SetEnvironmentVariable("UHF_TAG_SERIAL_PORTS", null);
+                Environment.SetEnvironmentVariable(Rfid_Reader.Ports_variable, null);
             }
         }
 

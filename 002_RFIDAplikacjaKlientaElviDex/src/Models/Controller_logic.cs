@@ -293,9 +293,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
             if (_reply == null)
             {
                 Close_port();
-                string setting = Environment.GetEnvironmentVariable("UHF_TAG_SERIAL_PORTS");
-                string[] names = String.IsNullOrEmpty(setting) ? SerialPort.GetPortNames() : setting.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-                foreach (string name in names)
+                foreach (string name in Rfid_Reader.Ports_to_try())
                 {
                     try
                     {

@@ -22,6 +22,15 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
         /// </summary>
         public const string Ports_variable = "UHF_TAG_SERIAL_PORTS";
 
+        /// <summary>The ports the handshakes of both drivers try.</summary>
+        public static string[] Ports_to_try()
+        {
+            string list = Environment.GetEnvironmentVariable(Ports_variable);
+            return string.IsNullOrWhiteSpace(list)
+                ? SerialPort.GetPortNames()
+                : list.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        }
+
         public const byte Cmd_handshake = 0x01;
         public const byte Cmd_read_tag = 0x02;
         public const byte Cmd_write_tag = 0x03;
@@ -170,11 +179,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
                 return;
             }
             Close_port();
-            string list = Environment.GetEnvironmentVariable(Ports_variable);
-            string[] ports = string.IsNullOrWhiteSpace(list)
-                ? SerialPort.GetPortNames()
-                : list.Split(',').Select(p => p.Trim()).Where(p => p.Length > 0).ToArray();
-            foreach (string port in ports)
+            foreach (string port in Ports_to_try())
             {
                 try
                 {

@@ -24,8 +24,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
             set { _name = value; OnPropertyChanged("Name"); }
         }
 
-        private string _objectKey;
+        private string _objectKey = "Key";
 
+        /// <summary>
+        /// "Key" until a key is set: a site read from a card but not known, which the card form
+        /// keeps out of a write.
+        /// </summary>
         public string ObjectKey
         {
             get { return _objectKey; }

@@ -100,9 +100,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         {
             Window_Requests = new Window_requests("Czy na pewno chcesz wyczyścić bazę danych?", LightTheme) { Owner = (System.Windows.Window)_window };
             Window_Requests.ShowDialog();
-            // The flag is set after the dialog closes whatever the answer, and the actual clearing
-            // depends on code that reads this flag.
-            g_database_is_clearing = true;
+            // The flag is set only on a yes, so a refused clear is not carried over to a later
+            // confirmation; the actual clearing depends on code that reads this flag.
+            g_database_is_clearing = Window_Requests.ViewModel.Answer == 1;
         }
 
         private bool CanClearDataBase(object obj) => db.g_database != null;
@@ -309,7 +309,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             var msg = new MsgBox("Klucz obiektu " + DataGrid_Objects_SelectedItem.Number.ToString() + " " + DataGrid_Objects_SelectedItem.Name + " : " + DataGrid_Objects_SelectedItem.ObjectKey, LightTheme) { Owner = (System.Windows.Window)_window };
             msg.ShowDialog();
         }
-        private bool CanShowObjectKey(object obj) => _window != null;
+        private bool CanShowObjectKey(object obj) => _window != null && DataGrid_Objects_SelectedItem != null;
         #endregion;
 
         #region Wybor zakladki czytnika i programatora kart

@@ -169,7 +169,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Tests
             Assert.True(c.g_tag_mem_cleared);
             rig.Run(c.Send_count_of_tags);
             Assert.True(c.controller_is_count_of_tag_received);
-            rig.Run(c.Send_tags);
+            // the send goes on to the accept without showing the tick a stalled send_tags
+            c.Send_tags();
+            while (c.Command != States.idle)
+            {
+                Assert.NotEqual(States.send_tags, c.controller_prv_state);
+            }
             Assert.Equal(States.accept_tags, c.controller_prv_state);
             Assert.True(c.g_tag_accepted);
             Assert.Equal((1, 1), (c.g_count_of_tags, c.g_counter_for_progress_bar));
@@ -193,6 +198,11 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Tests
             Assert.Equal(States.clear_tag_mem, c.controller_prv_state);
             Assert.True(c.g_tag_mem_cleared && c.g_tag_accepted_fail);
             Assert.Empty(rig.Device.Records);
+
+            // the controller is gone while the tags are sent: the tick sees a stalled upload
+            rig.Stop_device();
+            rig.Run(c.Send_tags);
+            Assert.Equal((States.send_tags, 0), (c.controller_prv_state, c._counter_of_sended_packages));
         }
     }
 }

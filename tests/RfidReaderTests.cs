@@ -27,16 +27,25 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Tests
         }
 
         /// <summary>Start as the view model does: thread started, stopped, then the card tab resumes it.</summary>
-        private static Rfid_Reader Start_on_card_tab()
+        private static Rfid_Reader Start_on_card_tab(int _tries)
         {
             Rfid_Reader reader = new Rfid_Reader();
             reader.StartThread();
             reader.Reader_state = States.stoped;
             Wait_until(reader.IsThreadPaused);
             reader.ResumeThread();
-            reader.Rfid_reader_handshake();
-            Wait_until(() => reader.Reader_state == States.idle);
+            Handshake(reader, _tries);
             return reader;
+        }
+
+        /// <summary>Handshakes as the 200 ms tick repeats them, until the programmer answers or the tries run out.</summary>
+        private static void Handshake(Rfid_Reader reader, int _tries)
+        {
+            for (int i = 0; i < _tries && !reader.Is_exists; i++)
+            {
+                reader.Rfid_reader_handshake();
+                Wait_until(() => reader.Reader_state == States.idle);
+            }
         }
 
         /// <summary>As CloseThisWindow, then the port is released.</summary>
@@ -63,15 +72,14 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Tests
         {
             using PtyPair silent = new PtyPair(), pair = new PtyPair();
             Environment.SetEnvironmentVariable(Rfid_Reader.Ports_variable, silent.AppPort + "," + pair.AppPort);
-            Rfid_Reader reader = Start_on_card_tab();
+            Rfid_Reader reader = Start_on_card_tab(1);
             Assert.False(reader.Is_exists);
             Assert.Null(reader.g_serial_port);
 
             (Reader_device device, Thread thread) = Start_device(pair);
             try
             {
-                reader.Rfid_reader_handshake();
-                Wait_until(() => reader.Reader_state == States.idle);
+                Handshake(reader, 5);
                 Assert.Equal(States.handshake, reader.Reader_prv_state);
                 Assert.True(reader.Is_exists);
                 Assert.Equal(pair.AppPort, reader.g_serial_port.PortName);
@@ -96,7 +104,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Tests
             using PtyPair pair = new PtyPair();
             Environment.SetEnvironmentVariable(Rfid_Reader.Ports_variable, pair.AppPort);
             (Reader_device device, Thread thread) = Start_device(pair);
-            Rfid_Reader reader = Start_on_card_tab();
+            Rfid_Reader reader = Start_on_card_tab(5);
             try
             {
                 Assert.True(reader.Is_exists);

@@ -217,7 +217,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
                 controller_states next = Run(command);
                 lock (_lock)
                 {
-                    controller_prv_state = command;
+                    // A send of all the tags leads on to the accept and is not recorded: the tick
+                    // takes a recorded send_tags for a stalled upload, even in the tick that ordered it.
+                    if (next == controller_states.idle)
+                    {
+                        controller_prv_state = command;
+                    }
                     if (Command == command)
                     {
                         Command = next;

@@ -373,7 +373,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             foreach (Selected_object_entry_item selected in _choosen_objects)
             {
-                if (selected.Object_item.ObjectKey.Equals(Selected_Object.ObjectKey))
+                if (selected.Object_item.ObjectKey.Equals(Selected_Object?.ObjectKey))
                 {
                     for(int i = 0; i < g_entries_list.Count; i++)
                     {

@@ -204,36 +204,40 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
         private void Do_read_tag()
         {
             Read_tag_complete = false;
-            byte[] banks = Transfer(Cmd_read_tag, new byte[0]);
-            if (banks != null && banks.Length == Rfid_tag.Epc_length + Rfid_tag.Tid_length + Rfid_tag.User_length)
-            {
-                Array.Copy(banks, 0, g_rx_rfid_tag.Epc, 0, Rfid_tag.Epc_length);
-                Array.Copy(banks, Rfid_tag.Epc_length, g_rx_rfid_tag.Tid, 0, Rfid_tag.Tid_length);
-                Array.Copy(banks, Rfid_tag.Epc_length + Rfid_tag.Tid_length, g_rx_rfid_tag.User, 0, Rfid_tag.User_length);
-                Read_tag_complete = true;
-            }
+            Read_tag_complete = Read_card(g_rx_rfid_tag);
             SetColorForButton(Read_tag_complete ? Color_done : Color_failed);
         }
 
         private void Do_write_tag()
         {
             Write_tag_complete = false;
-            byte[] banks = Transfer(Cmd_read_tag, new byte[0]);
-            if (banks != null && banks.Length == Rfid_tag.Epc_length + Rfid_tag.Tid_length + Rfid_tag.User_length)
+            if (Read_card(g_tx_rfid_tag))
             {
-                byte[] tid = new byte[Rfid_tag.Tid_length];
-                Array.Copy(banks, Rfid_tag.Epc_length, tid, 0, Rfid_tag.Tid_length);
-
                 RFID_tagToBurn_image image = new RFID_tagToBurn_image();
                 image.SetExpiryDate(_expiry);
-                image.SetObjectEntryCodes(_pairs, tid);
+                image.SetObjectEntryCodes(_pairs, g_tx_rfid_tag.Tid);
                 image.SetDescription(_description);
-                g_tx_rfid_tag.Tid = tid;
                 g_tx_rfid_tag.Set_image(image);
 
                 Write_tag_complete = Transfer(Cmd_write_tag, g_tx_rfid_tag.Epc.Concat(g_tx_rfid_tag.User).ToArray()) != null;
             }
             SetColorForButton(Write_tag_complete ? Color_done : Color_failed);
+        }
+
+        /// <summary>
+        /// Reads the card's banks into _tag; false, leaving _tag as it was, when no whole answer came.
+        /// </summary>
+        private bool Read_card(Rfid_tag _tag)
+        {
+            byte[] banks = Transfer(Cmd_read_tag, new byte[0]);
+            if (banks == null || banks.Length != Rfid_tag.Epc_length + Rfid_tag.Tid_length + Rfid_tag.User_length)
+            {
+                return false;
+            }
+            Array.Copy(banks, 0, _tag.Epc, 0, Rfid_tag.Epc_length);
+            Array.Copy(banks, Rfid_tag.Epc_length, _tag.Tid, 0, Rfid_tag.Tid_length);
+            Array.Copy(banks, Rfid_tag.Epc_length + Rfid_tag.Tid_length, _tag.User, 0, Rfid_tag.User_length);
+            return true;
         }
 
         /// <summary>

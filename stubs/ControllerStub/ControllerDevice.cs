@@ -54,9 +54,9 @@ namespace ControllerStub
                     frame[1] = (byte)port.ReadByte();
                     frame[2] = (byte)port.ReadByte();
                     Array.Resize(ref frame, frame[2] + 4);
-                    for (int i = 3; i < frame.Length; i++)
+                    for (int n = 3; n < frame.Length;)
                     {
-                        frame[i] = (byte)port.ReadByte();
+                        n += port.Read(frame, n, frame.Length - n);
                     }
                     if (Sum(frame) != frame[^1])
                     {

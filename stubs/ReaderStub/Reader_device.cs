@@ -36,26 +36,17 @@ namespace ReaderStub
         {
             using SerialPort port = new SerialPort(_port_name, 115200) { ReadTimeout = 50 };
             port.Open();
-            List<byte> frame = new List<byte>();
             while (!_stop)
             {
                 try
                 {
-                    frame.Add((byte)port.ReadByte());
-                }
-                catch (TimeoutException)
-                {
-                    frame.Clear();
-                    continue;
-                }
-                if ((frame.Count == 1 && frame[0] != 0x52) || (frame.Count == 2 && frame[1] != 0x46))
-                {
-                    frame.Clear();
-                }
-                else if (frame.Count >= 5 && frame.Count == frame[3] + 5)
-                {
+                    if (port.ReadByte() != 0x52 || port.ReadByte() != 0x46)
+                    {
+                        continue;
+                    }
+                    List<byte> frame = new List<byte> { 0x52, 0x46, (byte)port.ReadByte(), (byte)port.ReadByte() };
+                    frame.AddRange(Read_exactly(port, frame[3] + 1));
                     byte[] answer = Sum(frame, frame.Count - 1) == frame[^1] ? Answer(frame[2], frame.GetRange(4, frame[3]).ToArray()) : null;
-                    frame.Clear();
                     if (answer != null)
                     {
                         List<byte> reply = new List<byte> { 0x52, 0x46, answer[0], (byte)(answer.Length - 1) };
@@ -64,7 +55,19 @@ namespace ReaderStub
                         port.Write(reply.ToArray(), 0, reply.Count);
                     }
                 }
+                catch (TimeoutException) { }
             }
+        }
+
+        /// <summary>The rest of a frame in as few reads as the port allows.</summary>
+        private static byte[] Read_exactly(SerialPort port, int count)
+        {
+            byte[] buffer = new byte[count];
+            for (int n = 0; n < count;)
+            {
+                n += port.Read(buffer, n, count - n);
+            }
+            return buffer;
         }
 
         /// <summary>The command followed by the answer's data, or null for no answer.</summary>

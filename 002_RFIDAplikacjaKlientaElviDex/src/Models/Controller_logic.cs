@@ -199,7 +199,10 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
                 if (Command == controller_states.stoped)
                 {
                     _paused = true;
-                    _resume.Wait();
+                    if (!_kill)
+                    {
+                        _resume.Wait();
+                    }
                     _paused = false;
                     continue;
                 }

@@ -49,11 +49,11 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
                 throw new ArgumentNullException("Iv");
             }
             // Configure AES encryption
-            Aes aes = Aes.Create();
+            using Aes aes = Aes.Create();
             aes.Key = Key;
             aes.IV = Iv;
             // Encrypt
-            ICryptoTransform encryptor = aes.CreateEncryptor(aes.Key, aes.IV);
+            using ICryptoTransform encryptor = aes.CreateEncryptor(aes.Key, aes.IV);
             MemoryStream msEncrypt = new MemoryStream();
             CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write);
             csEncrypt.Write(_data, 0, _data.Length);
@@ -86,12 +86,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
                 throw new ArgumentNullException("Iv");
             }
             // Configure AES encryption
-            Aes aes = Aes.Create();
+            using Aes aes = Aes.Create();
             aes.Key = Key;
             aes.IV = Iv;
             aes.Padding = PaddingMode.None;
             // Encrypt
-            ICryptoTransform encryptor = aes.CreateEncryptor(aes.Key, aes.IV);
+            using ICryptoTransform encryptor = aes.CreateEncryptor(aes.Key, aes.IV);
             MemoryStream msEncrypt = new MemoryStream();
             CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write);
             csEncrypt.Write(_data, 0, _data.Length);
@@ -124,13 +124,13 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
                 throw new ArgumentNullException("IV");
             }
             // Configure AES decryption
-            Aes aes = Aes.Create();
+            using Aes aes = Aes.Create();
             aes.Key = Key;
             aes.IV = Iv;
             // Decrypt
-            ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV);
+            using ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV);
             MemoryStream msDecrypt = new MemoryStream(_cipherData);
-            CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read);
+            using CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read);
             MemoryStream msRead = new MemoryStream();
             csDecrypt.CopyTo(msRead);
             //Return

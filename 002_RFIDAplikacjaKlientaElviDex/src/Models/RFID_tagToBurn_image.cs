@@ -148,12 +148,14 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
         /// <summary>
         /// Sets description.
         /// </summary>
-        /// <param name="GivenDescription">Text to store, cut to the field's length.</param>
+        /// <param name="GivenDescription">Text to store, one byte a character in code page 1250
+        /// (Polish letters included), cut to the field's length.</param>
         public void SetDescription(String GivenDescription)
         {
-            for (int i = 0; (i < Description.Length) && (i < GivenDescription.Length); i++)
+            byte[] given = System.Text.CodePagesEncodingProvider.Instance.GetEncoding(1250).GetBytes(GivenDescription);
+            for (int i = 0; (i < Description.Length) && (i < given.Length); i++)
             {
-                Description[i] = (byte)GivenDescription[i];
+                Description[i] = given[i];
             }
         }
     }

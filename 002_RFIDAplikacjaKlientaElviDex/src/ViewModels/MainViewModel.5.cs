@@ -228,8 +228,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             }
         }
         /// <summary>
-        /// Objects are matched by number alone here, unlike edit and refresh, which also match the
-        /// key.
+        /// Objects are matched by number and key, as in edit and refresh.
         /// </summary>
         private void Entry_remove()
         {
@@ -237,7 +236,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             {
                 Object_item _o = DataGrid_Objects_SelectedItem;
                 Entry_item _e = DataGrid_Entries_SelectedItem;
-                IEnumerable<XElement> element = db.g_database.Descendants("Obiekt").Where(item => item.Element("Numer").Value.Equals(_o.Number.ToString()));
+                IEnumerable<XElement> element = db.g_database.Descendants("Obiekt").Where(item => item.Element("Numer").Value.Equals(_o.Number.ToString()) && item.Element("Klucz").Value.Equals(_o.ObjectKey));
                 IEnumerable<XElement> my_enter = element.Descendants("Wjazd").Where(w => w.Element("Numer").Value == _e.Number.ToString());
 
                 foreach (XElement enter_element in my_enter)
@@ -465,53 +464,62 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                     }
                     else
                     {
-                        // The imported file replaces the working database and is saved over it at
-                        // once, so the previous contents are lost.
-                        db.g_database = XDocument.Load(userFileName);
-                        g_Objects_list.Clear();
-                        db.g_database.Save(db.g_database_file_name);
-                        // Numbers, names and keys are read as parallel lists in document order.
-                        // Each object must have all three children, or the indexes below pair the
-                        // wrong values.
-                        List<string> numbers = db.g_database.Element("BazaDanych").Element("Obiekty").Elements().Select(x => x.Element("Numer").Value).ToList();
-                        List<string> names = db.g_database.Element("BazaDanych").Element("Obiekty").Elements().Select(x => x.Element("Nazwa").Value).ToList();
-                        List<string> keys = db.g_database.Element("BazaDanych").Element("Obiekty").Elements().Select(x => x.Element("Klucz").Value).ToList();
-                        List<int> icon_color_list = new List<int>();
-                        foreach (string key in keys)
+                        // The imported file replaces the working database. It is saved over the
+                        // working file only once it has been read whole; a file that cannot be
+                        // read leaves the previous database in place.
+                        XDocument previous = db.g_database;
+                        try
                         {
-                            if (Rfid_tag.Is_My_SingleKey(g_MKey, Common_functions.HexStringToBytes(key)))
+                            db.g_database = XDocument.Load(userFileName);
+                            g_Objects_list.Clear();
+                            // Numbers, names and keys are read as parallel lists in document order.
+                            // Each object must have all three children, or the indexes below pair the
+                            // wrong values.
+                            List<string> numbers = db.g_database.Element("BazaDanych").Element("Obiekty").Elements().Select(x => x.Element("Numer").Value).ToList();
+                            List<string> names = db.g_database.Element("BazaDanych").Element("Obiekty").Elements().Select(x => x.Element("Nazwa").Value).ToList();
+                            List<string> keys = db.g_database.Element("BazaDanych").Element("Obiekty").Elements().Select(x => x.Element("Klucz").Value).ToList();
+                            List<int> icon_color_list = new List<int>();
+                            foreach (string key in keys)
                             {
-                                if (LightTheme)
+                                if (Rfid_tag.Is_My_SingleKey(g_MKey, Common_functions.HexStringToBytes(key)))
                                 {
-                                    icon_color_list.Add(2);
+                                    if (LightTheme)
+                                    {
+                                        icon_color_list.Add(2);
+                                    }
+                                    else
+                                    {
+                                        icon_color_list.Add(1);
+                                    }
                                 }
                                 else
                                 {
-                                    icon_color_list.Add(1);
+                                    icon_color_list.Add(0);
                                 }
                             }
-                            else
+
+                            for (int i = 0; i < names.Count; i++)
                             {
-                                icon_color_list.Add(0);
+                                g_Objects_list.Add(
+                                    new Object_item()
+                                    {
+                                        Number = ushort.Parse(numbers[i]),
+                                        Name = names[i].ToString(),
+                                        ObjectKey = keys[i].ToString(),
+                                        ColorSubtitle = icon_color_list[i]
+                                    }
+                                    );
+
                             }
+                            db.g_database.Save(db.g_database_file_name);
+                            g_Entries_list.Clear();
                         }
-
-                        // The byte counter limits this to 255 objects; more would wrap the counter
-                        // and never end the loop.
-                        for (byte i = 0; i < names.Count; i++)
+                        catch (Exception excp)
                         {
-                            g_Objects_list.Add(
-                                new Object_item()
-                                {
-                                    Number = ushort.Parse(numbers[i]),
-                                    Name = names[i].ToString(),
-                                    ObjectKey = keys[i].ToString(),
-                                    ColorSubtitle = icon_color_list[i]
-                                }
-                                );
-
+                            db.g_database = previous;
+                            g_Objects_list = db.Load_objects_from_database_file(g_MKey, LightTheme);
+                            System.Windows.MessageBox.Show(excp.Message);
                         }
-                        g_Entries_list.Clear();
                     }
                 }
             }

@@ -577,14 +577,15 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         #region Wykrycie wcisniecia przycisku w Datagridzie
         private void DataGridObjectsInCard_PreviewKeyDown(KeyEventArgs obj)
         {
-            if (obj.Key == Key.Delete)
+            if (obj.Key == Key.Delete && DataGrid_objects_in_card_SelectedItem != null)
             {
-                // Delete raises the remaining-slot counter the same way as the remove button,
-                // capped at 8.
+                // Delete removes the selected pair and raises the remaining-slot counter the same
+                // way as the remove button, capped at 8.
                 if (ushort.Parse(TextBox_max_object_count_Text) < 8)
                 {
                     TextBox_max_object_count_Text = (ushort.Parse(TextBox_max_object_count_Text) + 1).ToString();
                 }
+                g_Selected_objects_list.Remove(DataGrid_objects_in_card_SelectedItem);
             }
 
             // Every key is marked handled, so the grid never processes Delete or any other key
@@ -644,8 +645,8 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         {
             Label_controller_application_status_Content = string.Empty;
             // Both ends of the date range start at today.
-            Date_from_SelectedDate = DateTime.Now;
-            Date_to_SelectedDate = DateTime.Now;
+            Date_from_SelectedDate = DateTime.Today;
+            Date_to_SelectedDate = DateTime.Today;
 
             // Object and entry data held by the controller logic is cleared on every tab switch,
             // so values from an earlier session do not carry over.
@@ -918,7 +919,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                     // CSV.
                     string json = JsonConvert.SerializeObject(g_events);
 
-                    var objStreamWriter = File.CreateText(saveFileDialog.FileName);
+                    using var objStreamWriter = File.CreateText(saveFileDialog.FileName);
 
                     objStreamWriter.Write(json);
                     objStreamWriter.Close();
@@ -941,14 +942,24 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             if (importCsvDialog.ShowDialog() == true)
             {
                 // odczyt pliku
-                var objStreamReader = File.OpenText(importCsvDialog.FileName);
+                using var objStreamReader = File.OpenText(importCsvDialog.FileName);
                 string file_contents = objStreamReader.ReadToEnd();
                 objStreamReader.Close();
 
                 // A file that deserialises to null, for example an empty file or the text "null",
-                // clears the list and shows E012. Otherwise the old events are replaced by the
-                // file's events.
-                var result = JsonConvert.DeserializeObject<ObservableCollection<Event>>(file_contents);
+                // clears the list and shows E012. A file that is not an event list is reported and
+                // leaves the list as it was. Otherwise the old events are replaced by the file's
+                // events.
+                ObservableCollection<Event> result;
+                try
+                {
+                    result = JsonConvert.DeserializeObject<ObservableCollection<Event>>(file_contents);
+                }
+                catch (Exception excp)
+                {
+                    System.Windows.MessageBox.Show(excp.Message);
+                    return;
+                }
                 if (result != null)
                 {
 

@@ -27,7 +27,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             foreach (var character in TextBox_remote_mono_time_a_Text)
             {
-                if (Char.IsDigit(character))
+                if (Char.IsAsciiDigit(character))
                 {
                     stringBuilder.Append(character);
                     auxilary_idx_A++;
@@ -45,12 +45,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             if (TextBox_remote_mono_time_a_Text.Length != 0)
             {
-                // The text is all digits by now, so Parse can only fail on a value above
-                // UInt32.MaxValue, such as a long pasted run of digits.
-                UInt32 a = UInt32.Parse(TextBox_remote_mono_time_a_Text);
+                // The text is all digits by now, so the parse fails only on a value above
+                // UInt32.MaxValue, such as a long pasted run of digits, which is trimmed like any
+                // value above 999.
                 // Only the last character is dropped, so 1234 becomes 123. A paste of five or more
                 // digits can still leave a value above 999.
-                if (a > 999)
+                if (!UInt32.TryParse(TextBox_remote_mono_time_a_Text, out UInt32 a) || a > 999)
                 {
                     TextBox_remote_mono_time_a_Text = TextBox_remote_mono_time_a_Text.Remove(TextBox_remote_mono_time_a_Text.Length - 1, 1);
                 
@@ -104,7 +104,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             foreach (var character in TextBox_remote_mono_time_b_Text)
             {
-                if (Char.IsDigit(character))
+                if (Char.IsAsciiDigit(character))
                 {
                     stringBuilder.Append(character);
                     auxilary_idx_B++;
@@ -122,8 +122,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             if (TextBox_remote_mono_time_b_Text.Length != 0)
             {
-                UInt32 a = UInt32.Parse(TextBox_remote_mono_time_b_Text);
-                if (a > 999)
+                if (!UInt32.TryParse(TextBox_remote_mono_time_b_Text, out UInt32 a) || a > 999)
                 {
                     TextBox_remote_mono_time_b_Text = TextBox_remote_mono_time_b_Text.Remove(TextBox_remote_mono_time_b_Text.Length - 1, 1);
 
@@ -168,7 +167,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             foreach (var character in Label_controller_pin_Content)
             {
-                if (Char.IsDigit(character))
+                if (Char.IsAsciiDigit(character))
                 {
                     stringBuilder.Append(character);
                     auxilary_idx_Pin++;
@@ -186,11 +185,11 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             if (Label_controller_pin_Content.Length != 0)
             {
-                UInt32 a = UInt32.Parse(Label_controller_pin_Content);
                 // The value check comes before the length check. With "12345" the value is over
                 // 9999, so the last digit is dropped to give "1234". The length check below then
-                // removes the first digit when more than four remain.
-                if (a > 9999)
+                // removes the first digit when more than four remain. A value above
+                // UInt32.MaxValue fails the parse and is trimmed the same way.
+                if (!UInt32.TryParse(Label_controller_pin_Content, out UInt32 a) || a > 9999)
                 {
                     Label_controller_pin_Content = Label_controller_pin_Content.Remove(Label_controller_pin_Content.Length - 1, 1);
 

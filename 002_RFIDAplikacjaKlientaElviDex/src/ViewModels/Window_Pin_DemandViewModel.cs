@@ -299,7 +299,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             StringBuilder sb = new StringBuilder();
             foreach (char c in Pin)
             {
-                if (Char.IsDigit(c))
+                if (Char.IsAsciiDigit(c))
                 {
                     sb.Append(c);
                     ++idx;
@@ -318,9 +318,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             // An empty Pin is skipped because there is no number to parse.
             if (Pin.Length != 0)
             {
-                // A value over 9999 loses its last digit, so "12345" becomes "1234". The status
-                // text is cleared once the value fits.
-                if (uint.Parse(Pin) > 9999)
+                // A value over 9999 loses its last digit, so "12345" becomes "1234"; so does one
+                // too long to parse. The status text is cleared once the value fits.
+                if (!uint.TryParse(Pin, out uint value) || value > 9999)
                 {
                     LabelStatus = "Pin nie może być większy niż 9999";
                     Pin = Pin.Remove(Pin.Length - 1, 1);
@@ -402,7 +402,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                             second_step.Owner = (Window)_window;
                             // ShowDialog blocks until the repeat dialog closes, so the comparison
                             // below sees its final Accepted_Pin. If that dialog was closed without
-                            // entering four digits, its Accepted_Pin stays 0.
+                            // entering four digits, its Accepted_Pin keeps this value, which no
+                            // four-digit PIN gives, so it never matches.
+                            second_step.ViewModel.Accepted_Pin = ushort.MaxValue;
                             second_step.ShowDialog();
                             // The numeric values are compared after the leading zeros have been
                             // removed.

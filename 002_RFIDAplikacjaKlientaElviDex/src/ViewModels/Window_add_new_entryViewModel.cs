@@ -144,16 +144,14 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         private void AddNewEntry(object obj)
         {
             Accepted_EntryName = EntryName;
-            // The lookup runs before any check. An index past the end of Entries, or an empty
-            // list, throws ArgumentOutOfRangeException. A value above 255 wraps in an unchecked
-            // byte cast, so 300 becomes 44.
-            Accepted_Number = (byte)Entries[ComboBoxSelection];
             Accepted_EntryDescription = EntryDescription;
 
-            // A byte is never negative, so this test is always true and the status message is
-            // always cleared.
-            if (ComboBoxSelection >= 0)
+            // An index past the end of Entries, or an empty list, has no number to take and gives
+            // the status message.
+            if (ComboBoxSelection < Entries.Count)
             {
+                // A value above 255 wraps in an unchecked byte cast, so 300 becomes 44.
+                Accepted_Number = (byte)Entries[ComboBoxSelection];
                 Add_new_entry_falg = true;
                 LabelStatus = "";
             }

@@ -389,12 +389,19 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
         /// <summary>
         /// Leaving the mode drops the key and restores the automatic suggestion. Without this, a
-        /// number taken from an old key would remain.
+        /// number taken from an old key would remain. As in the constructor, a suggestion past
+        /// the 65534 limit leaves the field empty and the status label explains why.
         /// </summary>
         private void CheckBox_starnger_object_Unchecked(object obj)
         {
             ObjectCode = "";
-            ObjectNumber = get_next_obiect_number(xfile);
+            string next_number = get_next_obiect_number(xfile);
+            if (next_number == "65535")
+            {
+                LabelStatus = "Osiągnięto maksymalny automatyczny numer";
+                next_number = "";
+            }
+            ObjectNumber = next_number;
             CurrentFocusKey = "TextBox_Name";
         }
 

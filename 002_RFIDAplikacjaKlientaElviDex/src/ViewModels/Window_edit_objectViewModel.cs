@@ -334,7 +334,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             // rewritten.
             foreach (char c in ObjectNumer)
             {
-                if (char.IsDigit(c))
+                if (char.IsAsciiDigit(c))
                 {
                     sb.Append(c);
                     idx++;
@@ -352,9 +352,10 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             if(ObjectNumer.Length != 0)
             { 
-                // UInt32 is wide enough for several typed digits. Only one digit is removed per
-                // pass, so "70000" is trimmed to "7000".
-                if(UInt32.Parse(ObjectNumer) > 0xfffe)
+                // UInt32 is wide enough for several typed digits; a longer run fails the parse and
+                // is trimmed too. Only one digit is removed per pass, so "70000" is trimmed to
+                // "7000".
+                if(!UInt32.TryParse(ObjectNumer, out uint entered_number) || entered_number > 0xfffe)
                 { 
                     LabelStatus = "Numer obiektu nie może być większy niż 65534";
                     ObjectNumer = ObjectNumer.Remove(ObjectNumer.Length-1, 1);

@@ -30,6 +30,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
         public byte[] Description { get => _description; set => _description = value; }
 
         /// <summary>
+        /// The description's text encoding, for writing it and reading it back: code page 1250,
+        /// one byte a character, Polish letters included.
+        /// </summary>
+        public static readonly System.Text.Encoding Description_encoding = System.Text.CodePagesEncodingProvider.Instance.GetEncoding(1250);
+
+        /// <summary>
         /// Constructor, initialises all the data fields
         /// </summary>
         public RFID_tagToBurn_image()
@@ -148,11 +154,11 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
         /// <summary>
         /// Sets description.
         /// </summary>
-        /// <param name="GivenDescription">Text to store, one byte a character in code page 1250
-        /// (Polish letters included), cut to the field's length.</param>
+        /// <param name="GivenDescription">Text to store in Description_encoding, cut to the field's
+        /// length.</param>
         public void SetDescription(String GivenDescription)
         {
-            byte[] given = System.Text.CodePagesEncodingProvider.Instance.GetEncoding(1250).GetBytes(GivenDescription);
+            byte[] given = Description_encoding.GetBytes(GivenDescription);
             for (int i = 0; (i < Description.Length) && (i < given.Length); i++)
             {
                 Description[i] = given[i];

@@ -153,11 +153,11 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             
             // The last 3 bytes of the User bank are excluded from the description. Each byte maps
-            // to one char in code page 1250, as the description was written. An empty or short
-            // bank runs no iterations.
+            // to one char in the encoding the description was written with. An empty or short bank
+            // runs no iterations.
             for (int i = 0; i < (Rfid_reader.g_rx_rfid_tag.User.Length) - 3; i++)
             {
-                TextBox_tag_description += System.Text.CodePagesEncodingProvider.Instance.GetEncoding(1250).GetString(Rfid_reader.g_rx_rfid_tag.User, i, 1);
+                TextBox_tag_description += RFID_tagToBurn_image.Description_encoding.GetString(Rfid_reader.g_rx_rfid_tag.User, i, 1);
             }
             // Trailing NUL padding is stripped. NULs in the middle of the text are kept.
             TextBox_tag_description = TextBox_tag_description.TrimEnd('\0');

@@ -11,7 +11,6 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 {
     public partial class MainViewModel : INotifyPropertyChanged
     {
-        // ✅ Property implementācijas
         public int ComboBox_power_ant_SelectedIndex
         {
             get => _comboBox_power_ant_SelectedIndex;

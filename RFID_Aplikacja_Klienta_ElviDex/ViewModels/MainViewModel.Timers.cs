@@ -6,8 +6,6 @@ using System.Windows.Threading;
 using RFID_Aplikacja_Klienta_ElviDex.Models;
 using RFID_Aplikacja_Klienta_ElviDex.ViewModels.Interfaces;
 using RFID_Aplikacja_Klienta_ElviDex.Views;
-using MessageBox = RFID_Aplikacja_Klienta_ElviDex.Views.MsgBox;
-using TextBox = System.Windows.Controls.TextBox;
 
 namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 {
@@ -33,8 +31,8 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         public void Timer_5s_Tick(object sender, EventArgs e)
         {
             // variable programimg_button_color back to black
-            Color_for_programming_button = 4;
-            Color_for_reading_button = 4;
+            Color_for_programming_button = Rfid_Reader.Color_neutral;
+            Color_for_reading_button = Rfid_Reader.Color_neutral;
             Timer_5s.Stop();
         }
 
@@ -155,7 +153,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
                                 
                                 Label_application_status_Content = "";
-                                MessageBox mb = new MessageBox("Autoryzacja karty uległa uszkodzeniu,\nzapisz kartę ponownie aby dokonać próby naprawy.\n Następnie w celu potwierdzienia jej powodzenia, odczytaj kartę ponownie", LightTheme) { Owner = (Window)_window };
+                                MsgBox mb = new MsgBox("Autoryzacja karty uległa uszkodzeniu,\nzapisz kartę ponownie aby dokonać próby naprawy.\n Następnie w celu potwierdzienia jej powodzenia, odczytaj kartę ponownie", LightTheme) { Owner = (Window)_window };
                                 mb.ShowDialog();
 
                             }
@@ -164,7 +162,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                             if (Rfid_tag.Rfid_tag_is_empty(Rfid_reader.g_rx_rfid_tag))
                             {
                                 Label_application_status_Content = "";
-                                MessageBox mb = new MessageBox("Wykryto pustą kartę.",LightTheme) { Owner = (Window)_window };
+                                MsgBox mb = new MsgBox("Wykryto pustą kartę.",LightTheme) { Owner = (Window)_window };
 
                                 mb.ShowDialog();
                                 Clear_tag_image_form();
@@ -179,28 +177,27 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                                 }
                                 else
                                 {
-                                    bool flag;
-                                    bool isKnown = Rfid_tag.IsTheCardKnown(Rfid_reader.g_rx_rfid_tag, db);
-                                    if (isKnown)
+                                    bool isKnown;
+                                    if (Rfid_tag.IsTheCardKnown(Rfid_reader.g_rx_rfid_tag, db))
                                     {
-                                        flag = true;
+                                        isKnown = true;
                                         // A known card uses a non-modal box, so the tick carries
                                         // on and the form is loaded at once. The other outcomes
                                         // block until the user closes the box.
-                                        MessageBox mb = new MessageBox("Odczytano kartę.",LightTheme, 2) { Owner = (Window)_window };
+                                        MsgBox mb = new MsgBox("Odczytano kartę.",LightTheme, 2) { Owner = (Window)_window };
 
                                         mb.Show();
                                         
                                     }
                                     else
                                     {
-                                        flag = false;
-                                        MessageBox mb = new MessageBox("Nieznana karta innego instalatora.",LightTheme) { Owner = (Window)_window };
+                                        isKnown = false;
+                                        MsgBox mb = new MsgBox("Nieznana karta innego instalatora.",LightTheme) { Owner = (Window)_window };
 
                                         mb.ShowDialog();
                                     }
 
-                                    if (flag)
+                                    if (isKnown)
                                     {
                                         LoadReadTagToForm();
 
@@ -213,7 +210,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                         {
                             LabelsStyle_ApplicationStatus = (Style)Application.Current.Resources["LabelStyle_Red"];
                             Label_application_status_Content = "";
-                            MessageBox mb = new MessageBox("To nie jest karta Brirazo.",LightTheme) { Owner = (Window)_window };
+                            MsgBox mb = new MsgBox("To nie jest karta Brirazo.",LightTheme) { Owner = (Window)_window };
                             Clear_tag_image_form();
                             mb.ShowDialog();
                         }
@@ -362,7 +359,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                                 Controller.controller_access_autorization = Controller_logic.conrtoller_autorization_status.passive;
 
                                 //message
-                                MessageBox mb = new MessageBox("Błąd autoryzacji.",LightTheme) { Owner = (Window)_window };
+                                MsgBox mb = new MsgBox("Błąd autoryzacji.",LightTheme) { Owner = (Window)_window };
                                 mb.ShowDialog();
                             }
 
@@ -431,7 +428,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
                         if (Load_controller_form_with_configuration())
                         {
-                            MessageBox mb = new MessageBox("Odczytano konfigurację kontrolera.",LightTheme) { Owner = (Window)_window };
+                            MsgBox mb = new MsgBox("Odczytano konfigurację kontrolera.",LightTheme) { Owner = (Window)_window };
                             mb.ShowDialog();
                         }
                     }
@@ -439,7 +436,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                     {
                         LabelsStyle_ControllerApplicationStatus = (Style)Application.Current.Resources["LabelStyle_Red"];
                         Label_controller_application_status_Content = "";
-                        MessageBox mb = new MessageBox("Nie udało sie odczytać knfiguracji z kontrolera.",LightTheme) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Nie udało sie odczytać knfiguracji z kontrolera.",LightTheme) { Owner = (Window)_window };
                         mb.ShowDialog();
                     }
                     //state auto back to handshake
@@ -466,14 +463,14 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                             LabelsStyle_ControllerApplicationStatus = (Style)Application.Current.Resources["LabelStyle_Green"];
                         }
                          
-                        MessageBox mb = new MessageBox("Konfiguracja została przesłana do kontrolera",LightTheme) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Konfiguracja została przesłana do kontrolera",LightTheme) { Owner = (Window)_window };
                         mb.ShowDialog();
                     }
                     else
                     {
                         LabelsStyle_ControllerApplicationStatus = (Style)Application.Current.Resources["LabelStyle_Red"];
                         Label_controller_application_status_Content = "";
-                        MessageBox mb = new MessageBox(" Nie udało się zapisać konfiguracji do kontrolera.",LightTheme) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox(" Nie udało się zapisać konfiguracji do kontrolera.",LightTheme) { Owner = (Window)_window };
                         mb.ShowDialog();
                     }
                     //state auto back to handshake
@@ -505,7 +502,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                            
                             LabelsStyle_ControllerState = (Style)Application.Current.Resources["LabelStyle_Red"];
                             Label_controller_state_Content = "";
-                            MessageBox mb = new MessageBox("Błąd podczas przesyłania bazy danych do kontrolera.",LightTheme) { Owner = (Window)_window };
+                            MsgBox mb = new MsgBox("Błąd podczas przesyłania bazy danych do kontrolera.",LightTheme) { Owner = (Window)_window };
                             mb.ShowDialog();
                             Controller.Handshake();
                         }
@@ -530,7 +527,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                     {
                         LabelsStyle_ControllerState = (Style)Application.Current.Resources["LabelStyle_Red"];
                         Label_controller_state_Content = "";
-                        MessageBox mb = new MessageBox("Błąd podczas przesyłania bazy danych do kontrolera.",LightTheme) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Błąd podczas przesyłania bazy danych do kontrolera.",LightTheme) { Owner = (Window)_window };
                         mb.ShowDialog();
                         Controller.Handshake();
                     }
@@ -571,7 +568,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                         Label_controller_state_Content = "";
                         
 
-                        MessageBox mb = new MessageBox("Błąd podczas przesyłania bazy danych do kontrolera.",LightTheme) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Błąd podczas przesyłania bazy danych do kontrolera.",LightTheme) { Owner = (Window)_window };
                         mb.ShowDialog();
                     }
                 }
@@ -596,14 +593,14 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                             LabelsStyle_ControllerState = (Style)Application.Current.Resources["LabelStyle_Green"];
                         }
                         Label_controller_state_Content = "";
-                        MessageBox mb = new MessageBox("Zaktualizowano bazę danych w kontrolerze.",LightTheme) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Zaktualizowano bazę danych w kontrolerze.",LightTheme) { Owner = (Window)_window };
                         mb.ShowDialog();
                     }
                     else
                     {
                         LabelsStyle_ControllerState = (Style)Application.Current.Resources["LabelStyle_Red"];
                         Label_controller_state_Content = "";
-                        MessageBox mb = new MessageBox("Błąd aktualizacji bazy danych w kontrolerze.",LightTheme) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Błąd aktualizacji bazy danych w kontrolerze.",LightTheme) { Owner = (Window)_window };
                         mb.ShowDialog();
 
                         //send again
@@ -653,7 +650,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                             LabelsStyle_ControllerApplicationStatus = (Style)Application.Current.Resources["LabelStyle_Green"];
                         }
                         Label_controller_application_status_Content = "";
-                        MessageBox mb = new MessageBox("Aktywacja kanału A",LightTheme,1) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Aktywacja kanału A",LightTheme,1) { Owner = (Window)_window };
                         mb.ShowDialog();
                     }
                     else
@@ -668,7 +665,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                         }
                         LabelsStyle_ControllerApplicationStatus = (Style)Application.Current.Resources["LabelStyle_Red"];
                         Label_controller_application_status_Content = "";
-                        MessageBox mb = new MessageBox("Błąd aktywacji kanału.",LightTheme,1) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Błąd aktywacji kanału.",LightTheme,1) { Owner = (Window)_window };
                         mb.ShowDialog();
                     }
 
@@ -689,7 +686,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                             LabelsStyle_ControllerApplicationStatus = (Style)Application.Current.Resources["LabelStyle_Green"];
                         }
                         Label_controller_application_status_Content = "";
-                        MessageBox mb = new MessageBox("Aktywacja kanału B",LightTheme,1) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Aktywacja kanału B",LightTheme,1) { Owner = (Window)_window };
                         mb.ShowDialog();
                     }
                     else
@@ -704,7 +701,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                         }
                         LabelsStyle_ControllerApplicationStatus = (Style)Application.Current.Resources["LabelStyle_Red"];
                         Label_controller_application_status_Content = "";
-                        MessageBox mb = new MessageBox("Błąd aktywacji kanału.",LightTheme,1) { Owner = (Window)_window };
+                        MsgBox mb = new MsgBox("Błąd aktywacji kanału.",LightTheme,1) { Owner = (Window)_window };
                         mb.ShowDialog();
                     }
 

@@ -81,10 +81,6 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         private Window_select_object_for_controller Window_Select_Object_For_Controller;
         private Window_Pin_Demand PinBox;
 
-        /// <summary>
-        /// The selected-item fields have no public wrapper here, so they are null until set by code
-        /// not on this page.
-        /// </summary>
         private Object_item _dataGrid_Objects_SelectedItem;
         private Entry_item _dataGrid_Entries_SelectedItem;
         private Selected_object_entry_item _dataGrid_objects_in_card_SelectedItem;
@@ -606,9 +602,6 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             set { _label_chan_A_entry_name_value_Content = value; OnPropertyChanged(nameof(Label_chan_A_entry_name_value_Content)); }
         }
 
-        /// <summary>
-        /// A plain int bound to the view; the shown code gives no range check for it.
-        /// </summary>
         public int Label_chan_A_Content_Color
         {
             get { return _label_chan_A_Content_Color; }

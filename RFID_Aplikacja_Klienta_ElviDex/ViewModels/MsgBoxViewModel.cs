@@ -124,9 +124,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             return true;
         }
 
-        protected void OnPropertyChanged(string obj)
+        protected void OnPropertyChanged(string propertyName)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(obj));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
         /// <summary>
         /// OK and Close both just close the window. The message box returns no result.

@@ -528,10 +528,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             // CreateNewObject.
             if (ObjectCode.Length == 32 & is_hex_c == true)
             {
-                text_f += ObjectCode.Substring(2, 2).ToString(); 
+                text_f += ObjectCode.Substring(2, 2);
                 text_f += ObjectCode.Substring(0, 2);
-                UInt16 ec = Convert.ToUInt16(text_f, 16);
-                ObjectNumber = ec.ToString();
+                ObjectNumber = Convert.ToUInt16(text_f, 16).ToString();
             }
 
             if (had_forbidden_characters == true)

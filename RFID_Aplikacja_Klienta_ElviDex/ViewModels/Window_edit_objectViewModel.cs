@@ -327,11 +327,11 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         private void NumberTextChanged(object obj)
         {
             idx = 0;
-            bool flag = false;
+            bool had_forbidden_characters = false;
             StringBuilder sb = new StringBuilder();
 
-            // Example: "1a2" keeps "12", idx becomes 2 and flag becomes true, so the property is
-            // rewritten.
+            // Example: "1a2" keeps "12", idx becomes 2 and had_forbidden_characters becomes true, so
+            // the property is rewritten.
             foreach (char c in ObjectNumer)
             {
                 if (char.IsAsciiDigit(c))
@@ -340,12 +340,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                     idx++;
                 }
                 else
-                    flag = true;
+                    had_forbidden_characters = true;
             }
 
             // The text is rewritten only when something was removed, which avoids a redundant
             // property change on clean input.
-            if (flag)
+            if (had_forbidden_characters)
             {
                 ObjectNumer = sb.ToString();
             }

@@ -335,23 +335,23 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
       // would throw at ToUpper.
       if (BrowseObjects != "")
       {
-        ObservableCollection<Object_item> zmienna = new ObservableCollection<Object_item>();
-        ObservableCollection<Object_item> parametersList_filtered = xfile.Load_objects_from_database_file(Mkey, _window.IsWhite);
+        ObservableCollection<Object_item> filtered_objects = new ObservableCollection<Object_item>();
+        ObservableCollection<Object_item> all_objects = xfile.Load_objects_from_database_file(Mkey, _window.IsWhite);
 
         // The number is matched as text against the upper-cased query; for example "12" matches
         // numbers 12, 112 and 1203. The name match ignores case because both sides are
         // upper-cased. An Object_item with a null Name throws here.
-        List<Object_item> lista = parametersList_filtered.Where(x => x.Number.ToString().Contains(BrowseObjects.ToUpper())
+        List<Object_item> lista = all_objects.Where(x => x.Number.ToString().Contains(BrowseObjects.ToUpper())
                                                 || x.Name.ToUpper().Contains(BrowseObjects.ToUpper())).ToList();
 
 
         for (int i = 0; i < lista.Count; i++)
         {
-          zmienna.Add(lista[i]);
+          filtered_objects.Add(lista[i]);
         }
         // A new collection is assigned rather than the old one changed, so the property setter
         // raises PropertyChanged and the grid rebinds.
-        p_objects_list = zmienna;
+        p_objects_list = filtered_objects;
       }
       else
       {

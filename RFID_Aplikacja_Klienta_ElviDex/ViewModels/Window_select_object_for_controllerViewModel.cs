@@ -402,11 +402,11 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
                 ObservableCollection<Object_item> ocol = xfile.Load_objects_from_database_file(Mkey, _window.IsWhite);
 
-                var peopleList = ocol.Where(x => (x.Number.ToString().Contains(BrowseObjects.ToUpper())) || (x.Name.ToUpper().Contains(BrowseObjects.ToUpper()))).ToList();
+                var matches = ocol.Where(x => (x.Number.ToString().Contains(BrowseObjects.ToUpper())) || (x.Name.ToUpper().Contains(BrowseObjects.ToUpper()))).ToList();
 
-                for (int i = 0; i < peopleList.Count; i++)
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    temp.Add(peopleList[i]);
+                    temp.Add(matches[i]);
                 }
                 g_objects_list = temp;
             }
@@ -428,11 +428,11 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
                 ObservableCollection<Entry_item> ocol = xfile.Get_Entry_List_For_Object(Selected_Object);
 
-                var peopleList = ocol.Where(x => (x.Number.ToString().Contains(BrowseEntries.ToUpper())) || (x.Name.ToUpper().Contains(BrowseEntries.ToUpper()))).ToList();
+                var matches = ocol.Where(x => (x.Number.ToString().Contains(BrowseEntries.ToUpper())) || (x.Name.ToUpper().Contains(BrowseEntries.ToUpper()))).ToList();
 
-                for (int i = 0; i < peopleList.Count; i++)
+                for (int i = 0; i < matches.Count; i++)
                 {
-                    temp.Add(peopleList[i]);
+                    temp.Add(matches[i]);
                 }
                 g_entries_list = temp;
             }

@@ -34,13 +34,13 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
         }
 
         /// <summary>
-        /// Adds bytes from _start_index through _len inclusive, so _len is a last index, not a
-        /// count; the sum wraps modulo 256, so start 1, len 3 over {9, 200, 100, 10} gives 54.
+        /// Adds bytes from _start_index through _last_index inclusive; the sum wraps modulo 256,
+        /// so start 1, last index 3 over {9, 200, 100, 10} gives 54.
         /// </summary>
-        public static byte crc_sum(byte[] _bytes, byte _start_index, byte _len)
+        public static byte crc_sum(byte[] _bytes, byte _start_index, byte _last_index)
         {
             byte sum = 0;
-            for (byte i = _start_index; i <= _len; i++)
+            for (byte i = _start_index; i <= _last_index; i++)
             {
                 sum += _bytes[i];
             }

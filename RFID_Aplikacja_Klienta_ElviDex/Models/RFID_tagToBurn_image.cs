@@ -128,19 +128,18 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Models
             {
                 if (i < SourceOfCodes.Count)
                 {
-                    byte[] key_temp = Common_functions.HexStringToBytes(SourceOfCodes[i].Object_item.ObjectKey);
-                    crypt_temp.SetKey(key_temp);
+                    crypt_temp.SetKey(Common_functions.HexStringToBytes(SourceOfCodes[i].Object_item.ObjectKey));
 
                     temp[8] = (byte)SourceOfCodes[i].Object_item.Number; //first byte of object number
                     temp[9] = (byte)(SourceOfCodes[i].Object_item.Number >> 8); //second byte of object number
                     temp[10] = byte.Parse(SourceOfCodes[i].Entry_number); // entry number
 
-                    byte[] temp_2 = crypt_temp.EncryptNoPadding(temp);
+                    byte[] crypted = crypt_temp.EncryptNoPadding(temp);
 
                     ObjectEntryCode[0 + n] = (byte)SourceOfCodes[i].Object_item.Number;
                     ObjectEntryCode[1 + n] = (byte)(SourceOfCodes[i].Object_item.Number >> 8);
 
-                    Array.Copy(temp_2, temp_2.Length - 3, ObjectEntryCode, 2 + n, 3);
+                    Array.Copy(crypted, crypted.Length - 3, ObjectEntryCode, 2 + n, 3);
                 }
                 else
                 {

@@ -48,8 +48,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
                 // Duplicates are found by key only. Two objects with the same number but different
                 // keys are both allowed. The same key under another number is rejected.
-                bool items = g_Objects_list.Any(p => p.ObjectKey == tmp.ObjectKey);
-                if (items)
+                if (g_Objects_list.Any(p => p.ObjectKey == tmp.ObjectKey))
                 {
                     Object_item _item = g_Objects_list.Where(x => x.ObjectKey == tmp.ObjectKey).FirstOrDefault();
 
@@ -182,8 +181,8 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                         Object_item _o = DataGrid_Objects_SelectedItem;
                         // Number, name and description are written in two calls. Both find the
                         // entry through the same object and number.
-                        db.Add_entry(_o, (ushort)Window_Add_New_Entry.ViewModel.Accepted_Number, Window_Add_New_Entry.ViewModel.Accepted_EntryName);
-                        db.Add_Entry_Description(_o, (ushort)Window_Add_New_Entry.ViewModel.Accepted_Number, Window_Add_New_Entry.ViewModel.Accepted_EntryDescription);
+                        db.Add_entry(_o, Window_Add_New_Entry.ViewModel.Accepted_Number, Window_Add_New_Entry.ViewModel.Accepted_EntryName);
+                        db.Add_Entry_Description(_o, Window_Add_New_Entry.ViewModel.Accepted_Number, Window_Add_New_Entry.ViewModel.Accepted_EntryDescription);
                         Search_refresh_entries_in_object();
                         Window_Add_New_Entry.Close();
                     }

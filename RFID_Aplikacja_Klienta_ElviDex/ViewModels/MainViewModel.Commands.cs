@@ -213,7 +213,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             // Entry numbers run from 0 to 253. Only numbers not yet used by the object are
             // offered, which is why adding is disabled once 254 entries exist.
-            for (ushort i = 0; i < 254; i++)
+            for (ushort i = 0; i < max_enterances; i++)
             {
                 if (g_Entries_list.Any(w => w.Number == i))
                 {
@@ -228,7 +228,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             Window_Add_New_Entry = new Window_add_new_entry(LightTheme, vs);
 
             // comboBoxSelection is always 1 here, so the second free number is preselected.
-            if(comboBoxSelection < 254)
+            if(comboBoxSelection < max_enterances)
             Window_Add_New_Entry.ViewModel.ComboBoxSelection = comboBoxSelection;
            
             Window_Add_New_Entry.Owner = (System.Windows.Window)_window;
@@ -237,7 +237,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
         private bool CanAddEntry(object obj)
         {
-            return DataGrid_Objects_SelectedItem != null && DataGrid_Objects_SelectedIndex >= 0 && g_Entries_list.Count < 254;
+            return DataGrid_Objects_SelectedItem != null && DataGrid_Objects_SelectedIndex >= 0 && g_Entries_list.Count < max_enterances;
         }
 
         private void EditEntry(object obj)
@@ -251,7 +251,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
                 // When editing, the entry's own number stays in the list so it can be kept. Its
                 // index in that list becomes the preselection.
-                for (ushort i = 0; i < 254; i++)
+                for (ushort i = 0; i < max_enterances; i++)
                 {
                     if ((g_Entries_list.Any(w => w.Number == i)) && (i != selectedEntry.Number))
                     {
@@ -324,8 +324,8 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             ComboBox_Hour_SelectedIndex = Card_expiry_date.Hour % 24;
             ComboBox_Minute_SelectedIndex = (Card_expiry_date.Minute / 15);
 
-            Color_for_programming_button = 4;
-            Color_for_reading_button = 4;
+            Color_for_programming_button = Rfid_Reader.Color_neutral;
+            Color_for_reading_button = Rfid_Reader.Color_neutral;
 
             Rfid_reader.SetColorForButton(Color_for_programming_button);
             Rfid_reader.SetColorForButton(Color_for_reading_button);
@@ -333,12 +333,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
 
 
-            bool tmp_1 = Controller.IsThreadPaused();
+            bool controller_paused = Controller.IsThreadPaused();
 
             // The controller thread is brought to the stopped state only after it reaches idle, so
             // no command is cut off part-way. This happens before the reader thread resumes and
             // takes over the serial link.
-            if((Controller.Command != Controller_logic.controller_states.stoped) && (tmp_1 == false))
+            if((Controller.Command != Controller_logic.controller_states.stoped) && (controller_paused == false))
             {
      
                 while (Controller.Command != Controller_logic.controller_states.idle) { }
@@ -410,9 +410,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 // Czekaj na zwolnienie czytnika.
             }
 
-            // Both buttons are set to colour state 4 before a write or read starts.
-            Color_for_programming_button = 4;
-            Color_for_reading_button = 4;
+            // Both buttons are set to the neutral colour before a write or read starts.
+            Color_for_programming_button = Rfid_Reader.Color_neutral;
+            Color_for_reading_button = Rfid_Reader.Color_neutral;
 
             Rfid_reader.SetColorForButton(Color_for_programming_button);
             Rfid_reader.SetColorForButton(Color_for_reading_button);
@@ -470,8 +470,8 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 // Czekaj na zwolnienie czytnika.
             }
 
-            Color_for_programming_button = 4;
-            Color_for_reading_button = 4;
+            Color_for_programming_button = Rfid_Reader.Color_neutral;
+            Color_for_reading_button = Rfid_Reader.Color_neutral;
 
             Rfid_reader.SetColorForButton(Color_for_programming_button);
             Rfid_reader.SetColorForButton(Color_for_reading_button);
@@ -481,8 +481,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
         private bool CanReadCardImage(object obj)
         {
-            bool tmp_1 = !Rfid_reader.Is_busy;
-            return tmp_1;
+            return !Rfid_reader.Is_busy;
         }
 
         private void CreateCardImage(object obj)
@@ -1022,16 +1021,14 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                     {
                         number = number + 1;
 
-                        Event tmpEvent_0 = new Event()
+                        g_events_filtrated_by_date.Add(new Event()
                         {
                             Date = _event.Date,
                             Name = _event.Name,
                             SurName = _event.SurName,
                             Digit_Signature = _event.Digit_Signature,
                             Number = number
-                        };
-
-                        g_events_filtrated_by_date.Add(tmpEvent_0);
+                        });
                     }
                 }
             }

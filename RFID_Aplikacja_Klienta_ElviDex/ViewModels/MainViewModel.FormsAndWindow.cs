@@ -98,12 +98,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                     {
                         selected_object_entry_item.Object_item.ColorSubtitle = 0;
                     }
-                    string? text = one_entry.Element("Opis").Value.ToString();
-                    selected_object_entry_item.Entry_description = text;
-                    text = one_entry.Element("Nazwa").Value.ToString();
-                    selected_object_entry_item.Entry_name = text;
-                    text = one_entry.Element("Numer").Value.ToString();
-                    selected_object_entry_item.Entry_number = text;
+                    selected_object_entry_item.Entry_description = one_entry.Element("Opis").Value;
+                    selected_object_entry_item.Entry_name = one_entry.Element("Nazwa").Value;
+                    selected_object_entry_item.Entry_number = one_entry.Element("Numer").Value;
                     g_Selected_objects_list.Add(selected_object_entry_item);
                 }
                 else //Zwykly tag albo nieznany w BD
@@ -148,8 +145,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             // The tag holds at most 8 site/gate slots, so this is the number of slots still free.
             // It becomes negative if more than 8 were listed.
-            int temp_int = 8 - g_Selected_objects_list.Count;
-            TextBox_max_object_count_Text = temp_int.ToString();
+            TextBox_max_object_count_Text = (8 - g_Selected_objects_list.Count).ToString();
 
             
             // The last 3 bytes of the User bank are excluded from the description. Each byte maps

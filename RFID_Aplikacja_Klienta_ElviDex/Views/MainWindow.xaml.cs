@@ -831,30 +831,30 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Views {
         private void DataGrid_Objects_LoadingRow(object sender, DataGridRowEventArgs e)
         {
             ContextMenu cm = new ContextMenu();
-            MenuItem mi = new MenuItem
+            MenuItem editItem = new MenuItem
             {
                 Header = "Edytuj obiekt",
                 Command = ((RFID_Aplikacja_Klienta_ElviDex.ViewModels.MainViewModel)DataContext).EditObjectCommand,
             };
-            cm.Items.Add(mi);
-             MenuItem mid = new MenuItem
+            cm.Items.Add(editItem);
+            MenuItem removeItem = new MenuItem
             {
                 Header = "Usuń obiekt",
                 Command = ((RFID_Aplikacja_Klienta_ElviDex.ViewModels.MainViewModel)DataContext).RemoveObjectCommand,
             };
-            cm.Items.Add(mid);
-             MenuItem midd = new MenuItem
+            cm.Items.Add(removeItem);
+            MenuItem showKeyItem = new MenuItem
             {
                 Header = "Pokaż klucz obiektu",
                 Command = ((RFID_Aplikacja_Klienta_ElviDex.ViewModels.MainViewModel)DataContext).ShowObjectKeyCommand,
             };
-            cm.Items.Add(midd);
-             MenuItem middd = new MenuItem
+            cm.Items.Add(showKeyItem);
+            MenuItem addEntryItem = new MenuItem
             {
                 Header = "Dodaj wjazd",
                 Command = ((RFID_Aplikacja_Klienta_ElviDex.ViewModels.MainViewModel)DataContext).AddEntryCommand,
             };
-            cm.Items.Add(middd);
+            cm.Items.Add(addEntryItem);
             e.Row.ContextMenu = cm;
         }
         
@@ -862,18 +862,18 @@ namespace RFID_Aplikacja_Klienta_ElviDex.Views {
         private void DataGrid_Entries_LoadingRow(object sender, DataGridRowEventArgs e)
         {
             ContextMenu cm = new ContextMenu();
-            MenuItem mi = new MenuItem
+            MenuItem editItem = new MenuItem
             {
                 Header = "Edytuj wjazd",
                 Command = ((RFID_Aplikacja_Klienta_ElviDex.ViewModels.MainViewModel)DataContext).EditEntryCommand,
             };
-            cm.Items.Add(mi);
-             MenuItem mid = new MenuItem
+            cm.Items.Add(editItem);
+            MenuItem removeItem = new MenuItem
             {
                 Header = "Usuń wjazd",
                 Command = ((RFID_Aplikacja_Klienta_ElviDex.ViewModels.MainViewModel)DataContext).RemoveEntryCommand,
             };
-            cm.Items.Add(mid);
+            cm.Items.Add(removeItem);
             e.Row.ContextMenu = cm;
         }
 

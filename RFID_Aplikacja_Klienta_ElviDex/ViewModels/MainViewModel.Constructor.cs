@@ -557,7 +557,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
             Label_application_status_Content = "";
 
-            // The 200 ms and 5 min timers start at once. Timer_5s is only set up here, with a 2
+            // The 200 ms and 5 min timers start at once. Timer_2s is only set up here, with a 2
             // second interval, and not started.
             Timer_200ms = new System.Windows.Threading.DispatcherTimer();
             // DispatcherTimer ticks run on the UI thread, so the handlers can update bound
@@ -566,9 +566,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             Timer_200ms.Interval = new TimeSpan(0, 0, 0, 0, 200);
             Timer_200ms.Start();
 
-            Timer_5s = new System.Windows.Threading.DispatcherTimer();
-            Timer_5s.Tick += new EventHandler(Timer_5s_Tick);
-            Timer_5s.Interval = new TimeSpan(0, 0, 0, 02, 0);
+            Timer_2s = new System.Windows.Threading.DispatcherTimer();
+            Timer_2s.Tick += new EventHandler(Timer_2s_Tick);
+            Timer_2s.Interval = new TimeSpan(0, 0, 0, 02, 0);
 
             Timer_5min = new System.Windows.Threading.DispatcherTimer();
             Timer_5min.Tick += new EventHandler(Timer_5min_Tick);

@@ -28,12 +28,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             Label_controller_state_Content = "Wysyłanie: " + Controller.g_counter_for_progress_bar + " / " + (Controller.g_count_of_tags / 10 + 1);
         }
 
-        public void Timer_5s_Tick(object sender, EventArgs e)
+        public void Timer_2s_Tick(object sender, EventArgs e)
         {
             // variable programimg_button_color back to black
             Color_for_programming_button = Rfid_Reader.Color_neutral;
             Color_for_reading_button = Rfid_Reader.Color_neutral;
-            Timer_5s.Stop();
+            Timer_2s.Stop();
         }
 
         public void Timer_200ms_Tick(object sender, EventArgs e)
@@ -113,9 +113,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 {
                     Color_for_reading_button = Rfid_reader.GetColorForButton();
 
-                    // Restarting the timer on every read means the button colour resets 5 s after
+                    // Restarting the timer on every read means the button colour resets 2 s after
                     // the most recent read, not the first one.
-                    Timer_5s.Start();
+                    Timer_2s.Start();
                     if (Rfid_reader.Read_tag_complete)
                     {
 
@@ -231,7 +231,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                     Color_for_programming_button = Rfid_reader.GetColorForButton();
 
                     //start timer to reset button color
-                    Timer_5s.Start();
+                    Timer_2s.Start();
 
                     if (Rfid_reader.Write_tag_complete)
                     {

@@ -60,7 +60,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         /// </summary>
         private readonly DispatcherTimer Timer_200ms;
         private readonly DispatcherTimer Timer_20ms;
-        private readonly DispatcherTimer Timer_5s;
+        private readonly DispatcherTimer Timer_2s;
         private readonly DispatcherTimer Timer_5min;
 
         private Window_create_new_object Window_Create_New_Object;

@@ -470,46 +470,7 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                         try
                         {
                             db.g_database = XDocument.Load(userFileName);
-                            g_Objects_list.Clear();
-                            // Numbers, names and keys are read as parallel lists in document order.
-                            // Each object must have all three children, or the indexes below pair the
-                            // wrong values.
-                            List<string> numbers = db.g_database.Element("BazaDanych").Element("Obiekty").Elements().Select(x => x.Element("Numer").Value).ToList();
-                            List<string> names = db.g_database.Element("BazaDanych").Element("Obiekty").Elements().Select(x => x.Element("Nazwa").Value).ToList();
-                            List<string> keys = db.g_database.Element("BazaDanych").Element("Obiekty").Elements().Select(x => x.Element("Klucz").Value).ToList();
-                            List<int> icon_color_list = new List<int>();
-                            foreach (string key in keys)
-                            {
-                                if (Rfid_tag.Is_My_SingleKey(g_MKey, Common_functions.HexStringToBytes(key)))
-                                {
-                                    if (LightTheme)
-                                    {
-                                        icon_color_list.Add(2);
-                                    }
-                                    else
-                                    {
-                                        icon_color_list.Add(1);
-                                    }
-                                }
-                                else
-                                {
-                                    icon_color_list.Add(0);
-                                }
-                            }
-
-                            for (int i = 0; i < names.Count; i++)
-                            {
-                                g_Objects_list.Add(
-                                    new Object_item()
-                                    {
-                                        Number = ushort.Parse(numbers[i]),
-                                        Name = names[i].ToString(),
-                                        ObjectKey = keys[i].ToString(),
-                                        ColorSubtitle = icon_color_list[i]
-                                    }
-                                    );
-
-                            }
+                            g_Objects_list = db.Load_objects_from_database_file(g_MKey, LightTheme);
                             db.g_database.Save(db.g_database_file_name);
                             g_Entries_list.Clear();
                         }

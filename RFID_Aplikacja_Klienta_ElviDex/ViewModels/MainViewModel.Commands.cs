@@ -576,15 +576,10 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
         #region Wykrycie wcisniecia przycisku w Datagridzie
         private void DataGridObjectsInCard_PreviewKeyDown(KeyEventArgs obj)
         {
-            if (obj.Key == Key.Delete && DataGrid_objects_in_card_SelectedItem != null)
+            // Delete does what the remove button does, when the button could.
+            if (obj.Key == Key.Delete && CanRemoveObjectFromCard(null))
             {
-                // Delete removes the selected pair and raises the remaining-slot counter the same
-                // way as the remove button, capped at 8.
-                if (ushort.Parse(TextBox_max_object_count_Text) < 8)
-                {
-                    TextBox_max_object_count_Text = (ushort.Parse(TextBox_max_object_count_Text) + 1).ToString();
-                }
-                g_Selected_objects_list.Remove(DataGrid_objects_in_card_SelectedItem);
+                RemoveObjectFromCard(null);
             }
 
             // Every key is marked handled, so the grid never processes Delete or any other key

@@ -148,13 +148,10 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
             TextBox_max_object_count_Text = (8 - g_Selected_objects_list.Count).ToString();
 
             
-            // The last 3 bytes of the User bank are excluded from the description. Each byte maps
-            // to one char in the encoding the description was written with. An empty or short bank
-            // runs no iterations.
-            for (int i = 0; i < (Rfid_reader.g_rx_rfid_tag.User.Length) - 3; i++)
-            {
-                TextBox_tag_description += RFID_tagToBurn_image.Description_encoding.GetString(Rfid_reader.g_rx_rfid_tag.User, i, 1);
-            }
+            // The last 3 bytes of the User bank are excluded from the description, which is read
+            // in the encoding it was written with, one char a byte. An empty or short bank gives
+            // an empty text.
+            TextBox_tag_description = RFID_tagToBurn_image.Description_encoding.GetString(Rfid_reader.g_rx_rfid_tag.User, 0, Math.Max(0, Rfid_reader.g_rx_rfid_tag.User.Length - 3));
             // Trailing NUL padding is stripped. NULs in the middle of the text are kept.
             TextBox_tag_description = TextBox_tag_description.TrimEnd('\0');
         }

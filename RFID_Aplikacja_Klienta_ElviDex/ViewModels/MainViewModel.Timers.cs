@@ -177,10 +177,9 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                                 }
                                 else
                                 {
-                                    bool isKnown;
-                                    if (Rfid_tag.IsTheCardKnown(Rfid_reader.g_rx_rfid_tag, db))
+                                    bool isKnown = Rfid_tag.IsTheCardKnown(Rfid_reader.g_rx_rfid_tag, db);
+                                    if (isKnown)
                                     {
-                                        isKnown = true;
                                         // A known card uses a non-modal box, so the tick carries
                                         // on and the form is loaded at once. The other outcomes
                                         // block until the user closes the box.
@@ -191,7 +190,6 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                                     }
                                     else
                                     {
-                                        isKnown = false;
                                         MsgBox mb = new MsgBox("Nieznana karta innego instalatora.",LightTheme) { Owner = (Window)_window };
 
                                         mb.ShowDialog();

@@ -321,16 +321,24 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
                 BordersStyle = (Style)Application.Current.Resources["BorderStyle_Light"];
                 TextBoxesStyle = (Style)Application.Current.Resources["TextBoxStyle_Light"];
             }
-            // The suggestion is the highest matching stored number plus one. If 65534 is already
-            // taken, the suggestion becomes "65535". That is above the 65534 limit that
-            // NumberTextChanged enforces, so the field is cleared and the status label explains
-            // why.
-            ObjectNumber = get_next_obiect_number(xfile);
-            if(ObjectNumber == "65535")
+            Suggest_object_number();
+        }
+
+        /// <summary>
+        /// The suggestion is the highest matching stored number plus one. If 65534 is already
+        /// taken, the suggestion becomes "65535". That is above the 65534 limit that
+        /// NumberTextChanged enforces, so the field is left empty and the status label explains
+        /// why.
+        /// </summary>
+        private void Suggest_object_number()
+        {
+            string next_number = get_next_obiect_number(xfile);
+            if (next_number == "65535")
             {
                 LabelStatus = "Osiągnięto maksymalny automatyczny numer";
-                ObjectNumber = "";
+                next_number = "";
             }
+            ObjectNumber = next_number;
             // The string must match the name of the control in the view that should receive focus.
             // Renaming the text box breaks the focus move.
             CurrentFocusKey = "TextBox_Name";
@@ -389,20 +397,12 @@ namespace RFID_Aplikacja_Klienta_ElviDex.ViewModels
 
         /// <summary>
         /// Leaving the mode drops the key and restores the automatic suggestion. Without this, a
-        /// number taken from an old key would remain. As in the constructor, a suggestion past
-        /// the 65534 limit leaves the field empty and the status label explains why.
+        /// number taken from an old key would remain.
         /// </summary>
         private void CheckBox_starnger_object_Unchecked(object obj)
         {
             ObjectCode = "";
-            string next_number = get_next_obiect_number(xfile);
-            if (next_number == "65535")
-            {
-                LabelStatus = "Osiągnięto maksymalny automatyczny numer";
-                next_number = "";
-            }
-            ObjectNumber = next_number;
-            CurrentFocusKey = "TextBox_Name";
+            Suggest_object_number();
         }
 
         private bool CanCheckBox_starnger_object_Unchecked(object obj)
